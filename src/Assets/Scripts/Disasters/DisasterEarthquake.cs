@@ -1,0 +1,109 @@
+using UnityEngine;
+using System.Collections;
+
+public class DisasterEarthquake : MonoBehaviour
+{
+	public float earthquakeVar;
+	public int earthquakeDmg;
+	
+	private float eqTimer
+	{
+		get
+		{
+			return Clock.getFullDayTime() - Clock.getTime();
+		}
+	}
+	
+	private Vector3 vector3Force {
+		get
+		{
+			int v = Random.Range(0,4);
+			if(v == 0)
+				return Vector3.right;
+			else if (v == 1)
+				return -Vector3.right;
+			return -Vector3.up;
+		}
+	}
+	
+	private float earthquakeForce {
+		get
+		{
+			return 300 + DisasterManager.getIntensity()*earthquakeVar;
+		}
+	}
+	
+	void Awake () {
+		transform.position = new Vector3(0, 2.7f, 100);
+		if (AudioManager.Instance.PlayMusic)
+			audio.Play();
+	}
+	
+	void Start () {
+		StartCoroutine(startEarthquake());
+	}
+	
+	void OnTriggerEnter (Collider collider) {
+		if (!GUIManager.isPause)
+		{
+			if (collider.gameObject.GetComponent<Item>() != null)
+			{
+				if ( collider.gameObject.GetComponent<Item>().getIsGrounded())
+					collider.rigidbody.AddForce(vector3Force * earthquakeForce);
+	
+				StartCoroutine(dealDamage(collider, DisasterManager.getIntensity()));
+			}
+		}
+	}
+	
+	void OnTriggerStay (Collider collider)
+	{
+		Item item = collider.gameObject.GetComponent<Item>();
+		if (!GUIManager.isPause && item != null && item.getIsGrounded()){
+			collider.rigidbody.AddForce(vector3Force * earthquakeForce);
+		}
+	}
+	
+	private IEnumerator dealDamage(Collider collider, float time)
+	{
+		yield return new WaitForSeconds(Clock.getDayTimer()/5 - time);
+		
+		if (collider)
+		{
+			Item item = collider.gameObject.GetComponent<Item>();
+			if (item)
+				if (item.getIsGrounded() || item.screw)
+				{
+					collider.gameObject.SendMessage("changeLife", ItemManager.getDamage(DisasterManager.getDisasterType(), collider.gameObject.GetComponent<Item>().getType()));
+				}
+			
+			StartCoroutine(dealDamage(collider, time));
+		}
+	}
+	
+	private IEnumerator startEarthquake()
+	{
+		yield return new WaitForSeconds(0.1f);
+		
+		if (Clock.Instance.isDayEnding)
+		{
+			transform.position = new Vector3(0, 2.7f, 1.7f);
+			yield return new WaitForSeconds(0.1f);
+			StartCoroutine(startShaking());
+		}
+		else
+			StartCoroutine(startEarthquake());
+	}
+	
+	private IEnumerator startShaking()
+	{
+		Camera.mainCamera.GetComponent<Cam>().shake();
+		yield return new WaitForSeconds(0.05f);
+		StartCoroutine(startShaking());
+	}
+	
+	void OnDestroy(){
+		if (Camera.mainCamera.GetComponent<Cam>())
+			Camera.mainCamera.GetComponent<Cam>().reset();
+	}
+}

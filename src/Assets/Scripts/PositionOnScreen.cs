@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class PositionOnScreen : MonoBehaviour {
+    public bool isLeft;
+
+	// Use this for initialization
+	void Start () {
+        //iPhone e iPhone 4: Resolution: 960x640 - screen ratio = 1.5
+        //iPhone 5 and iPod Touch 5.g: Resolution: 1136x640 - screen ratio = 1.775
+
+        //based on iPhone screenRatio
+        float screenRatio = Screen.width / (Screen.height * 1f);
+
+        transform.Translate((isLeft ? Vector3.left : Vector3.right) * Mathf.Lerp(0, 9, (screenRatio - 1.3333334f) / 0.44444442f));
+    }
+}
