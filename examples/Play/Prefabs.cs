@@ -44,6 +44,7 @@ public static class Prefabs {
 		errorDrag = Build.Sprite("ErrorDrag", null, 0, 0, 0);
 		sparks = new List<GameObject> { Build.Sprite("Sparks1", null, 0, 0, 0), Build.Sprite("Sparks2", null, 0, 0, 0) };
 		Items();
+		store = Store();
 		Disasters();
 		objectives = Objectives();
 		return null;
@@ -97,6 +98,23 @@ public static class Prefabs {
 		items["Metal"] = Item("Metal", 4, 3, 15, 12);
 		items["Plastic"] = Item("Plastic", 4, 4, 6, 8);
 		items["Snow"] = Item("Snow", 4, 4, 8, 8);
+	}
+
+	static GameObject Store() {
+		GameObject go = Build.Object("Store", null);
+		StoreGUI gui = go.AddComponent<StoreGUI>();
+		gui.itemPrefabs = new List<GameObject>();
+		gui.prices = new List<int>();
+		gui.dropPosition = new Vector3(-16, 8, 0);
+		string[] types = { "Straw", "Wood", "Plastic", "Snow", "Glass", "Metal", "Stone" };
+		int[] prices = { 15, 25, 30, 35, 40, 45, 50 };
+		for (int i = 0; i < types.Length; i++) {
+			Build.Button("Buy" + types[i], go.transform, -21 + 7 * i, 4, go, "Buy" + types[i]);
+			gui.itemPrefabs.Add(items[types[i]]);
+			gui.prices.Add(prices[i]);
+		}
+		Build.Button("Done", go.transform, 0, -6, go, "Done");
+		return go;
 	}
 
 	// a falling or flying piece of a disaster: what hits an item with the Disaster mark costs it life
