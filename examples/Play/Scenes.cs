@@ -140,7 +140,7 @@ public static class Scenes {
 		go.AddComponent<Helper>();
 		GameMusic music = go.AddComponent<GameMusic>();
 		music.music = Build.Audio(Build.Object("Music", null), "music", false, true);
-		music.tensionMusic = Build.Audio(Build.Object("TensionMusic", null), "tension1", false, true);
+		music.tensionMusic = Build.Audio(Build.Object("TensionMusic", null), "tension1", false, false);
 		music.tension1 = music.tensionMusic.clip;
 		music.tension2 = new AudioClip("tension2", 30);
 		music._targetVolume = 1;
