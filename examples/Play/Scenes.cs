@@ -72,9 +72,9 @@ public static class Scenes {
 		menu.levelNames = new List<string> { "Level_nowhere", "Level_icelake", "Level_areulost", "Level_jurassicage", "Random" };
 		menu.starsToUnlock = new List<int> { 0, 10, 20, 30, 0 };
 		foreach (string name in menu.levelNames) {
-			GameObject panel = Build.Inactive(Build.Sprite(name, go.transform, 0, 2, 0));
+			GameObject panel = Build.Sprite(name, go.transform, 0, 2, 0);
 			Build.Text("LevelName", panel.transform, 0, 0, name);
-			menu.levels.Add(panel);
+			menu.levels.Add(Build.Inactive(panel));
 		}
 		menu.logo = Build.Button("Logo", go.transform, 0, 20, go, "LogoClick");
 		menu.logo.transform.localScale = new Vector3(591, 334, 1);
@@ -83,7 +83,7 @@ public static class Scenes {
 		Build.Button("NextLevel", go.transform, 20, 2, go, "NextLevel");
 		menu.fullGame = Build.Button("FullGame", go.transform, 0, -14, go, "FullGame");
 		menu.lockedText = Build.Text("LockedText", go.transform, 0, -4, "Locked").gameObject;
-		menu.starsLabel = Build.Text("StarsLabel", go.transform, 0, -8, "");
+		menu.starsLabel = Build.Text("StarsLabel", menu.lockedText.transform, 0, -4, "");
 		menu.starsByLevel = Build.Text("StarsByLevel", go.transform, -10, -4, "").gameObject;
 		menu.survived = Build.Text("Survived", go.transform, 10, -4, "").gameObject;
 		menu.musicButtonOn = Build.Button("MusicButtonOn", go.transform, -33, -25, go, "ToggleMusic");
