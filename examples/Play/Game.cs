@@ -62,7 +62,9 @@ public class Game {
 			case "move": Move(Number(w[1]), Number(w[2])); break;
 			case "release": Release(); break;
 			case "click":
-				if (Press(w[1]))
+				if (Input.touchCount > 0 && Input.GetMouseButton(0))
+					Tap(w[1]);
+				else if (Press(w[1]))
 					Release();
 				break;
 			case "drag":
@@ -102,18 +104,38 @@ public class Game {
 		return true;
 	}
 
-	// the pointer onto the object's screen point, the button down; one frame
-	bool Press(string name) {
+	// the screen point of the active object name
+	bool Point(string name, out Vector3 p) {
 		GameObject go = GameObject.Find(name);
+		p = Vector3.zero;
 		if (go == null || !Camera.main) {
 			output("no active object " + name);
 			return false;
 		}
-		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+		p = Camera.main.WorldToScreenPoint(go.transform.position);
+		return true;
+	}
+
+	// the pointer onto the object's screen point, the button down; one frame
+	bool Press(string name) {
+		Vector3 p;
+		if (!Point(name, out p))
+			return false;
 		Input.SetPointer(p.x, p.y);
 		Input.SetButton(true);
 		Engine.Step();
 		return true;
+	}
+
+	// while a touch is held: a second finger taps the object, one frame down, one up
+	void Tap(string name) {
+		Vector3 p;
+		if (!Point(name, out p))
+			return;
+		Input.SetSecondTouch(p.x, p.y, true);
+		Engine.Step();
+		Input.SetSecondTouch(p.x, p.y, false);
+		Engine.Step();
 	}
 
 	// the pointer to a world point over 10 frames

@@ -1,6 +1,6 @@
 // Stand-in for the Unity 3.x engine (UnityEngine), which cannot be had here: Input. The host sets the
 // pointer, the left button and the keys; each frame gives their edges. On touch devices the pointer is
-// the first touch, and the mouse follows it as Unity's does.
+// the first touch, and the mouse follows it as Unity's does; a second finger can tap while it is held.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -13,8 +13,8 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		static Vector3 pointer, lastPointer;
-		static bool button, buttonNow, wasButton;
+		static Vector3 pointer, lastPointer, second;
+		static bool button, buttonNow, wasButton, secondDown, secondNow, wasSecond;
 		static readonly HashSet<string> keys = new HashSet<string>();
 		static HashSet<string> lastKeys = new HashSet<string>();
 		static HashSet<string> heldKeys = new HashSet<string>();
@@ -30,6 +30,12 @@ namespace UnityEngine {
 			button = down;
 		}
 
+		// a second finger (touch devices): down or up at x, y
+		public static void SetSecondTouch(float x, float y, bool down) {
+			second = new Vector3(x, y, 0);
+			secondDown = down;
+		}
+
 		public static void SetKey(string key, bool down) {
 			if (down)
 				keys.Add(key);
@@ -43,7 +49,7 @@ namespace UnityEngine {
 
 		internal static void Reset() {
 			pointer = lastPointer = Vector3.zero;
-			button = buttonNow = wasButton = false;
+			button = buttonNow = wasButton = secondDown = secondNow = wasSecond = false;
 			keys.Clear();
 			lastKeys.Clear();
 			heldKeys.Clear();
@@ -56,14 +62,23 @@ namespace UnityEngine {
 			lastKeys = heldKeys;
 			heldKeys = new HashSet<string>(keys);
 			mousePosition = pointer;
-			touchList = new Touch[0];
-			if (TouchPlatform && (buttonNow || wasButton)) {
-				Touch touch = new Touch();
-				touch.position = pointer;
-				touch.phase = !wasButton ? TouchPhase.Began : !buttonNow ? TouchPhase.Ended : pointer != lastPointer ? TouchPhase.Moved : TouchPhase.Stationary;
-				touchList = new Touch[] { touch };
-			}
+			wasSecond = secondNow;
+			secondNow = secondDown;
+			List<Touch> list = new List<Touch>();
+			if (TouchPlatform && (buttonNow || wasButton))
+				list.Add(Finger(0, pointer, lastPointer, buttonNow, wasButton));
+			if (TouchPlatform && (secondNow || wasSecond))
+				list.Add(Finger(1, second, second, secondNow, wasSecond));
+			touchList = list.ToArray();
 			lastPointer = pointer;
+		}
+
+		static Touch Finger(int id, Vector3 p, Vector3 last, bool down, bool was) {
+			Touch touch = new Touch();
+			touch.fingerId = id;
+			touch.position = p;
+			touch.phase = !was ? TouchPhase.Began : !down ? TouchPhase.Ended : p != last ? TouchPhase.Moved : TouchPhase.Stationary;
+			return touch;
 		}
 
 		// ---------- the engine's members ----------
