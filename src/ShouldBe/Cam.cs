@@ -69,6 +69,8 @@ public class Cam : MonoBehaviour {
 			GameObject star1 = Instantiate(list.FindChild("star_1").gameObject) as GameObject;
 			GameObject star2 = Instantiate(list.FindChild("star_2").gameObject) as GameObject;
 			GameObject star3 = Instantiate(list.FindChild("star_3").gameObject) as GameObject;
+			foreach (GameObject star in new GameObject[] { star1, star2, star3 })
+				star.SetActiveRecursively(true);
 			iTween.MoveTo(star1, pos, 1.5f);
 			iTween.MoveTo(star2, pos, 1.5f);
 			iTween.MoveTo(star3, pos, 1.5f);
