@@ -110,6 +110,10 @@ public class Game {
 			return false;
 		}
 		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+		if (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) {
+			output("off the screen " + name);
+			return false;
+		}
 		Input.SetPointer(p.x, p.y);
 		Input.SetButton(true);
 		Engine.Step();
