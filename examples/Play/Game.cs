@@ -113,6 +113,10 @@ public class Game {
 			return false;
 		}
 		p = Camera.main.WorldToScreenPoint(go.transform.position);
+		if (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) {
+			output("off the screen " + name);
+			return false;
+		}
 		return true;
 	}
 

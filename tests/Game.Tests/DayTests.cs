@@ -116,8 +116,8 @@ public class DayTests {
 
 	[Fact]
 	public void TheBeaversSkillsScrewRepairAndGlueEachAfterItsCooldown() {
-		// calm nights: every forecast wrong
-		Session s = new Session("--scene", "Level_areulost");
+		// calm nights: every forecast wrong; the skills counter starts from its pref
+		Session s = new Session(new string[] { "achievement50skills=0" }, "--scene", "Level_areulost");
 		LevelManager.Instance.wrongWeatherChance = 100;
 		s.Run("wait 0.2", "key space");
 		SkillGUI skill = GameObject.Find("Beaver").GetComponent<SkillGUI>();
