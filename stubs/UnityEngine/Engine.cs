@@ -495,11 +495,12 @@ namespace UnityEngine {
 		}
 
 		// Unity's serialization: a script's public fields; every field of the engine's own components
+		// but the readonly ones (a collider's id is its own)
 		static void CopyFields(Component source, Component copy, Dictionary<Object, Object> map) {
 			bool engineType = source.GetType().Assembly == typeof(Engine).Assembly;
 			for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (engineType || f.IsPublic && Serialized(f.FieldType))
+					if (engineType && !f.IsInitOnly || f.IsPublic && Serialized(f.FieldType))
 						f.SetValue(copy, Map(f.GetValue(source), map));
 		}
 
