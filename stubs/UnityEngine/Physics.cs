@@ -231,7 +231,12 @@ namespace UnityEngine {
 							Vector3 impulse = normal * Math.Max(0, -Vector3.Dot(relative, normal)) * mass;
 							events.Add(new object[] { "OnCollisionEnter", a, b, relative, impulse });
 						}
-						if (Vector3.Dot(ra.velocity, normal) < 0)
+						float closing = Vector3.Dot(relative, normal);
+						if (Dynamic(b) && closing < 0) {
+							// two moving bodies: they go on together along the normal (momentum kept)
+							ra.velocity -= normal * closing * (rb.mass / (ra.mass + rb.mass));
+							rb.velocity += normal * closing * (ra.mass / (ra.mass + rb.mass));
+						} else if (!Dynamic(b) && Vector3.Dot(ra.velocity, normal) < 0)
 							ra.velocity -= normal * Vector3.Dot(ra.velocity, normal);
 						if (normal.y > 0)
 							ra.velocity.x = Math.Sign(ra.velocity.x) * Math.Max(0, Math.Abs(ra.velocity.x) + Friction * gravity.y * dt);
