@@ -144,7 +144,7 @@ public static class Prefabs {
 		Build.Trigger(wind, 100, 60, 10);
 		Build.Audio(wind, "wind", false, true);
 		DisasterWind w = wind.AddComponent<DisasterWind>();
-		w.windForceVar = 100; w.minParticles = 5; w.minForce = 20;
+		w.windForceVar = 100; w.minParticles = 5; w.minForce = 100;
 		w.leaves = Build.Object("Leaves", null);
 		w.leaves.AddComponent<ComponentLeaves>();
 		DestroyParticles particles = w.leaves.AddComponent<DestroyParticles>();
