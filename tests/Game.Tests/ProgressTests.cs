@@ -177,7 +177,10 @@ public class ProgressTests {
 		Assert.Equal(1, GM.stars);
 		Assert.Equal(1, Pref("HiddenStar_Dinossaur"));
 
-		s = Level(new string[0], "--disasters", "Snow,Wind");
+		// calm nights (every forecast wrong) keep the TV till day 7
+		s = new Session("--scene", "Level_nowhere");
+		LevelManager.Instance.wrongWeatherChance = 100;
+		s.Run("wait 1", "key space");
 		Assert.Equal("off the screen Plane", s.Run("click Plane")[1]);
 		s.Run("wait 30", "click ReadyBtn", "wait 10");
 		for (int day = 2; day < 7; day++)
