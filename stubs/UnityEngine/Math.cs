@@ -71,11 +71,6 @@ namespace UnityEngine {
 
 		internal Quaternion Inverse() { return new Quaternion(-x, -y, -z, w); }
 
-		// rotation about the z axis in degrees, the only one a 2D game shows
-		internal float EulerZ() {
-			return (float)(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (y * y + z * z)) * 180 / Math.PI);
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

@@ -108,8 +108,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 
 		public Rigidbody rigidbody {
 			get { return collider.rigidbody; }
@@ -327,8 +325,6 @@ namespace UnityEngine {
 				if (near <= far && near <= best) {
 					best = near;
 					hit.collider = c;
-					hit.distance = near;
-					hit.point = ray.origin + ray.direction * near;
 				}
 			}
 			return hit.collider != null;

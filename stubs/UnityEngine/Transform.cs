@@ -68,10 +68,6 @@ namespace UnityEngine {
 			return children[index];
 		}
 
-		internal Transform root {
-			get { return parentTransform == null ? this : parentTransform.root; }
-		}
-
 		internal IEnumerable<Transform> SelfAndDescendants() {
 			yield return this;
 			foreach (Transform child in children.ToArray())
