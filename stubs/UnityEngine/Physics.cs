@@ -224,12 +224,11 @@ namespace UnityEngine {
 					Vector3 relative = ra.velocity - (rb ? rb.velocity : Vector3.zero);
 					Vector3 normal = PushOut(a, b);
 					if (normal != Vector3.zero) {
+						float closing = Vector3.Dot(relative, normal);
 						if (!contacts.Contains(key) && !touching.Contains(key)) {
 							float mass = rb && !rb.isKinematic ? ra.mass * rb.mass / (ra.mass + rb.mass) : ra.mass;
-							Vector3 impulse = normal * Math.Max(0, -Vector3.Dot(relative, normal)) * mass;
-							events.Add(new object[] { "OnCollisionEnter", a, b, relative, impulse });
+							events.Add(new object[] { "OnCollisionEnter", a, b, relative, normal * Math.Max(0, -closing) * mass });
 						}
-						float closing = Vector3.Dot(relative, normal);
 						if (Dynamic(b) && closing < 0) {
 							// two moving bodies: they go on together along the normal (momentum kept)
 							ra.velocity -= normal * closing * (rb.mass / (ra.mass + rb.mass));
