@@ -23,7 +23,7 @@ namespace UnityEngine {
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
-		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static int pendingLevel = -1;
 		static float fixedTime;
 		static GameObject mouseTarget;
@@ -284,7 +284,7 @@ namespace UnityEngine {
 		// ---------- messages ----------
 
 		static MethodInfo Find(Type type, string name, bool hasArg) {
-			string key = type.FullName + "." + name;
+			(Type, string) key = (type, name);
 			MethodInfo[] found;
 			if (!methods.TryGetValue(key, out found)) {
 				List<MethodInfo> list = new List<MethodInfo>();
