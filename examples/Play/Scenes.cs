@@ -61,7 +61,7 @@ public static class Scenes {
 	}
 
 	static void Menu() {
-		MainCamera();
+		MainCamera().AddComponent<InputManager>();
 		Audio();
 		Build.Object("Achievement", null).AddComponent<Achievement>();
 		GameObject go = Build.Object("Menu", null, 0, 29, 0);
@@ -187,7 +187,6 @@ public static class Scenes {
 		pointer.mouseSkillRepair = Build.Texture("mouseSkillRepair");
 		pointer.pcTutorial = Build.Texture("pcTutorial");
 		pointer.skill = "";
-		go.AddComponent<InputManager>();
 		// a child, so that its DontDestroyOnLoad does not keep the camera
 		Build.Object("DebugInfo", go.transform).AddComponent<DebugInfo>();
 		Transform t = go.transform;

@@ -27,9 +27,16 @@ public class HostTests {
 
 	[Fact]
 	public void TouchesPressButtonsAndDragAndTurnItemsOnAPhoneScreen() {
+		// on the menu InputManager passes the tap to the button
+		Session menu = new Session("--platform", "IPhonePlayer", "--scene", "Menu");
+		List<string> tap = menu.Run("wait 1", "click PlayButton", "wait 2");
+		Assert.Single(tap.FindAll(l => l == "sound button"));
+		Assert.Contains("testflight Level_nowhere", tap);
+		Assert.Contains("level Level_nowhere", tap);
+
+		// in a level Drag does, once a tap
 		Session s = new Session("--platform", "Android", "--scene", "Level_nowhere");
-		// InputManager and Drag each pass OnMouseDown to the button, Drag OnMouseUp
-		Assert.Equal(2, s.Run("wait 6", "click PauseButtonOff").FindAll(l => l == "sound button").Count);
+		Assert.Single(s.Run("wait 6", "click PauseButtonOff").FindAll(l => l == "sound button"));
 		Assert.True(GUIManager.isPause);
 		s.Run("click PauseButtonOn", "press Wood", "move -4 12");
 		Assert.False(GUIManager.isPause);

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class InputManager : MonoBehaviour {
+	private GUIButton currButton;
 
 	void Update () {
 		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) {
@@ -31,13 +32,19 @@ public class InputManager : MonoBehaviour {
         if (Physics.Raycast(ray, out hit,50)){
             GUIButton b = hit.collider.gameObject.GetComponent<GUIButton>();
             if (b) {
-                if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+                if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
                     b.SendMessage("OnMouseDown");
+                    currButton = b;
+                }
             }
         }
     }
     void Moved(Vector3 pos) {
     }
     void Ended() {
+        if (currButton) {
+            currButton.SendMessage("OnMouseUp");
+            currButton = null;
+        }
     }
 }
