@@ -37,6 +37,7 @@ public class Game {
 	}
 
 	public void Quit() {
+		Engine.Quit();
 		PlayerPrefs.Save(prefsFile);
 	}
 
@@ -197,6 +198,15 @@ public class Game {
 			PackedSprite sprite = go.GetComponent<PackedSprite>();
 			if (sprite && sprite.animation != "")
 				output("anim " + go.name + ": " + sprite.animation);
+		}
+		foreach (GameObject go in active) {
+			ForecastGUI forecast = go.GetComponent<ForecastGUI>();
+			if (forecast)
+				foreach (GameObject icon in active)
+					if (icon.transform.parent == forecast.icons)
+						output("forecast " + icon.name);
+			if (go.GetComponent<ForecastIcon>())
+				output("forecast " + go.name.Replace("(Clone)", ""));
 		}
 		foreach (string gui in Engine.GuiLines)
 			output("gui " + gui);

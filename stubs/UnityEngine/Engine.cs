@@ -98,6 +98,14 @@ namespace UnityEngine {
 			Physics.Reset();
 		}
 
+		// the player quits: every object is destroyed (OnDestroy runs), as before Unity writes the prefs
+		public static void Quit() {
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parent == null)
+					Doom(go);
+			DestroyDoomed();
+		}
+
 		// one frame of the player loop
 		public static void Step() {
 			frame++;

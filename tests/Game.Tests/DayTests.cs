@@ -48,11 +48,12 @@ public class DayTests {
 		s.Run("wait 19.5", "click ReadyBtn", "wait 7");
 		Assert.Equal("disaster Snow", s.Find("disaster"));
 		Assert.True(GameObject.Find("Images"));
-		Assert.True(GameObject.Find("Snow"));
+		Assert.Equal("forecast Snow", s.Find("forecast"));
 		Assert.Null(GameObject.Find("Rain"));
 		s.Run("wait 8.5");
 		Vector3 small = GameObject.Find("IconSmallPosition").transform.position;
 		Assert.Equal(small, GameObject.Find("Snow(Clone)").transform.position);
+		Assert.Equal("forecast Snow", s.Find("forecast"));
 		Assert.Null(GameObject.Find("Images"));
 		s.Run("wait 1.5", "click Done", "wait 21", "click ReadyBtn", "wait 10");
 		Assert.Equal(3, Clock.getDay());

@@ -263,6 +263,11 @@ public class ProgressTests {
 		Assert.Equal(0, Pref("achievementFarmerBoy"));
 		s.Run("wait 20", "click ReadyBtn", "wait 2");
 		Assert.Equal(1, Pref("achievementFarmerBoy"));
+
+		// a counter below its threshold is saved when the player quits
+		int earned = Pref("achievementMoneyEarned");
+		GM.GainMoney(7);
+		Assert.Contains("int\tachievementMoneyEarned\t" + (earned + 7), s.Quit());
 	}
 
 	[Fact]

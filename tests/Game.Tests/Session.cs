@@ -6,10 +6,11 @@ using UnityEngine;
 public class Session {
 	public readonly List<string> Lines = new List<string>();
 	readonly Game game;
+	readonly string prefsFile;
 
 	// prefs: key=value pairs the player's prefs file holds before the run (ints where they parse)
 	public Session(string[] prefs, params string[] args) {
-		string file = Path.GetTempFileName();
+		string file = prefsFile = Path.GetTempFileName();
 		Engine.Reset();
 		foreach (string pref in prefs) {
 			string[] kv = pref.Split('=');
@@ -38,6 +39,12 @@ public class Session {
 		foreach (string command in commands)
 			game.Run(command);
 		return Lines.GetRange(start, Lines.Count - start);
+	}
+
+	// the player quits; returns the prefs file's lines
+	public string[] Quit() {
+		game.Quit();
+		return File.ReadAllLines(prefsFile);
 	}
 
 	public List<string> Show() {
