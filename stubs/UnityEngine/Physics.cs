@@ -1,6 +1,6 @@
 // Stand-in for the Unity 3.x engine (UnityEngine), which cannot be had here: plain physics. Colliders
 // are axis-aligned boxes centred on their object; rigidbodies fall, move and stop on what they meet;
-// triggers report what enters, stays and leaves; joints keep a body where it was put.
+// triggers report what enters, stays and leaves; bodies joined by joints move as one.
 using System;
 using System.Collections.Generic;
 
@@ -192,27 +192,89 @@ namespace UnityEngine {
 				rb.target = null;
 				rb.force = Vector3.zero;
 			}
-			foreach (Joint joint in new List<Joint>(Live<Joint>())) {
-				Rigidbody body = joint.connectedBody;
-				if (body && body.gameObject.activeSelf) {
-					body.transform.position = joint.transform.position + joint.offset;
-					Rigidbody own = joint.rigidbody;
-					body.velocity = own && !own.isKinematic ? own.velocity : Vector3.zero;
-				}
-			}
-			Collide(colliders, dt);
+			Dictionary<Rigidbody, Group> groups = Join();
+			Collide(colliders, dt, groups);
 			Trigger(colliders);
 			foreach (long key in new List<long>(pairs.Keys))
 				if (!contacts.Contains(key) && !triggers.Contains(key))
 					pairs.Remove(key);
 		}
 
-		static void Collide(List<Collider> colliders, float dt) {
+		// bodies joined by joints, each at the offset it had to the group's first body when joined
+		class Group {
+			public readonly Dictionary<Rigidbody, Vector3> offsets = new Dictionary<Rigidbody, Vector3>();
+			public Rigidbody anchor;
+		}
+
+		// joined bodies move as one: a kinematic member carries the others (a screw before a drag's
+		// hinge); without one they share their momentum about their centre of mass
+		static Dictionary<Rigidbody, Group> Join() {
+			Dictionary<Rigidbody, List<KeyValuePair<Rigidbody, Vector3>>> links = new Dictionary<Rigidbody, List<KeyValuePair<Rigidbody, Vector3>>>();
+			foreach (Joint joint in Live<Joint>()) {
+				Rigidbody own = joint.rigidbody, body = joint.connectedBody;
+				if (own && body && body.gameObject.activeSelf) {
+					Link(links, own, body, joint.offset);
+					Link(links, body, own, -joint.offset);
+				}
+			}
+			Dictionary<Rigidbody, Group> groups = new Dictionary<Rigidbody, Group>();
+			foreach (Rigidbody first in links.Keys) {
+				if (groups.ContainsKey(first))
+					continue;
+				Group g = new Group();
+				groups[first] = g;
+				g.offsets[first] = Vector3.zero;
+				Queue<Rigidbody> queue = new Queue<Rigidbody>();
+				queue.Enqueue(first);
+				while (queue.Count > 0) {
+					Rigidbody rb = queue.Dequeue();
+					foreach (KeyValuePair<Rigidbody, Vector3> link in links[rb])
+						if (!groups.ContainsKey(link.Key)) {
+							groups[link.Key] = g;
+							g.offsets[link.Key] = g.offsets[rb] + link.Value;
+							queue.Enqueue(link.Key);
+						}
+				}
+				Vector3 origin = Vector3.zero, velocity = Vector3.zero;
+				float mass = 0;
+				foreach (KeyValuePair<Rigidbody, Vector3> m in g.offsets) {
+					if (m.Key.isKinematic && (!g.anchor || g.anchor.GetComponent<HingeJoint>()))
+						g.anchor = m.Key;
+					mass += m.Key.mass;
+					origin += (m.Key.transform.position - m.Value) * m.Key.mass;
+					velocity += m.Key.velocity * m.Key.mass;
+				}
+				if (g.anchor)
+					Place(g, g.anchor.transform.position - g.offsets[g.anchor], Vector3.zero);
+				else
+					Place(g, origin / mass, velocity / mass);
+			}
+			return groups;
+		}
+
+		static void Link(Dictionary<Rigidbody, List<KeyValuePair<Rigidbody, Vector3>>> links, Rigidbody from, Rigidbody to, Vector3 offset) {
+			if (!links.ContainsKey(from))
+				links[from] = new List<KeyValuePair<Rigidbody, Vector3>>();
+			links[from].Add(new KeyValuePair<Rigidbody, Vector3>(to, offset));
+		}
+
+		static void Place(Group g, Vector3 origin, Vector3 velocity) {
+			foreach (KeyValuePair<Rigidbody, Vector3> m in g.offsets)
+				if (!m.Key.isKinematic) {
+					m.Key.transform.position = origin + m.Value;
+					m.Key.velocity = velocity;
+				}
+		}
+
+		static void Collide(List<Collider> colliders, float dt, Dictionary<Rigidbody, Group> groups) {
 			List<Collider> moving = colliders.FindAll(Dynamic);
 			moving.Sort((a, b) => a.transform.position.y.CompareTo(b.transform.position.y));
 			HashSet<long> touching = new HashSet<long>();
 			HashSet<Collider> done = new HashSet<Collider>();
 			List<object[]> events = new List<object[]>();
+			Dictionary<Rigidbody, Vector3> before = new Dictionary<Rigidbody, Vector3>();
+			foreach (Rigidbody member in groups.Keys)
+				before[member] = member.transform.position;
 			// each body stands on what is fixed and on the moving bodies below it
 			foreach (Collider a in moving) {
 				done.Add(a);
@@ -221,6 +283,8 @@ namespace UnityEngine {
 						continue;
 					long key = Key(a, b);
 					Rigidbody ra = a.rigidbody, rb = b.rigidbody;
+					if (rb && groups.ContainsKey(ra) && groups.ContainsKey(rb) && groups[ra] == groups[rb])
+						continue;
 					Vector3 relative = ra.velocity - (rb ? rb.velocity : Vector3.zero);
 					Vector3 normal = PushOut(a, b);
 					if (normal != Vector3.zero) {
@@ -244,6 +308,22 @@ namespace UnityEngine {
 							Remember(touching, key, a, b);
 					}
 				}
+			}
+			// a joined body pushed out of another takes its group along, and the group stops as it does
+			foreach (Group g in new HashSet<Group>(groups.Values)) {
+				Rigidbody leader = null;
+				Vector3 push = Vector3.zero;
+				foreach (Rigidbody member in g.offsets.Keys)
+					if ((member.transform.position - before[member]).sqrMagnitude > push.sqrMagnitude) {
+						leader = member;
+						push = member.transform.position - before[member];
+					}
+				if (leader)
+					foreach (Rigidbody member in g.offsets.Keys)
+						if (!member.isKinematic) {
+							member.transform.position = leader.transform.position - g.offsets[leader] + g.offsets[member];
+							member.velocity -= push.normalized * Math.Min(0, Vector3.Dot(member.velocity, push.normalized));
+						}
 			}
 			foreach (long key in contacts)
 				if (!touching.Contains(key) && Alive(key))

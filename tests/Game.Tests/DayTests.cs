@@ -143,6 +143,10 @@ public class DayTests {
 		s.Run("click Beaver", "wait 15", "click GlueBtn", "press TV", "move -3 4", "release");
 		FixedJoint joint = GameObject.Find("Wood").GetComponent<FixedJoint>();
 		Assert.Equal(GameObject.Find("TV").rigidbody, joint.connectedBody);
+		// glued, the TV keeps its offset to the Wood dragged away
+		s.Run("drag Wood -14 6", "wait 2");
+		Assert.EndsWith(" -14.0 4.0", s.Find("item Wood"));
+		Assert.EndsWith(" -9.0 5.0", s.Find("item TV"));
 		for (int day = 1; day <= 3; day++)
 			NextDay(s);
 		Assert.Null(GameObject.Find("Wood").GetComponent<FixedJoint>());
