@@ -100,10 +100,7 @@ namespace UnityEngine {
 
 		// the player quits: every object is destroyed (OnDestroy runs), as before Unity writes the prefs
 		public static void Quit() {
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null)
-					Doom(go);
-			DestroyDoomed();
+			DestroyRoots(true);
 		}
 
 		// one frame of the player loop
@@ -156,10 +153,7 @@ namespace UnityEngine {
 
 		static void Load(int index) {
 			pendingLevel = -1;
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null && !go.keep)
-					Doom(go);
-			DestroyDoomed();
+			DestroyRoots(false);
 			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
 			Print("level " + scenes[index].Key);
@@ -403,6 +397,14 @@ namespace UnityEngine {
 				delayed.Add(new KeyValuePair<Object, double>(o, time + t));
 			else
 				Doom(o);
+		}
+
+		// destroys every object at the root (with the kept ones too, when all)
+		static void DestroyRoots(bool all) {
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parent == null && (all || !go.keep))
+					Doom(go);
+			DestroyDoomed();
 		}
 
 		static void Doom(Object o) {

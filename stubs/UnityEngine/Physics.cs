@@ -192,7 +192,7 @@ namespace UnityEngine {
 				rb.target = null;
 				rb.force = Vector3.zero;
 			}
-			Dictionary<Rigidbody, Group> groups = Join();
+			Dictionary<Rigidbody, Dictionary<Rigidbody, Vector3>> groups = Join();
 			Collide(colliders, dt, groups);
 			Trigger(colliders);
 			foreach (long key in new List<long>(pairs.Keys))
@@ -200,15 +200,10 @@ namespace UnityEngine {
 					pairs.Remove(key);
 		}
 
-		// bodies joined by joints, each at the offset it had to the group's first body when joined
-		class Group {
-			public readonly Dictionary<Rigidbody, Vector3> offsets = new Dictionary<Rigidbody, Vector3>();
-			public Rigidbody anchor;
-		}
-
 		// joined bodies move as one: a kinematic member carries the others (a screw before a drag's
-		// hinge); without one they share their momentum about their centre of mass
-		static Dictionary<Rigidbody, Group> Join() {
+		// hinge); without one they share their momentum about their centre of mass. Returns each body's
+		// group: every member at the offset it had to the group's first body when joined
+		static Dictionary<Rigidbody, Dictionary<Rigidbody, Vector3>> Join() {
 			Dictionary<Rigidbody, List<KeyValuePair<Rigidbody, Vector3>>> links = new Dictionary<Rigidbody, List<KeyValuePair<Rigidbody, Vector3>>>();
 			foreach (Joint joint in Live<Joint>()) {
 				Rigidbody own = joint.rigidbody, body = joint.connectedBody;
@@ -217,13 +212,13 @@ namespace UnityEngine {
 					Link(links, body, own, -joint.offset);
 				}
 			}
-			Dictionary<Rigidbody, Group> groups = new Dictionary<Rigidbody, Group>();
+			Dictionary<Rigidbody, Dictionary<Rigidbody, Vector3>> groups = new Dictionary<Rigidbody, Dictionary<Rigidbody, Vector3>>();
 			foreach (Rigidbody first in links.Keys) {
 				if (groups.ContainsKey(first))
 					continue;
-				Group g = new Group();
+				Dictionary<Rigidbody, Vector3> g = new Dictionary<Rigidbody, Vector3>();
 				groups[first] = g;
-				g.offsets[first] = Vector3.zero;
+				g[first] = Vector3.zero;
 				Queue<Rigidbody> queue = new Queue<Rigidbody>();
 				queue.Enqueue(first);
 				while (queue.Count > 0) {
@@ -231,21 +226,22 @@ namespace UnityEngine {
 					foreach (KeyValuePair<Rigidbody, Vector3> link in links[rb])
 						if (!groups.ContainsKey(link.Key)) {
 							groups[link.Key] = g;
-							g.offsets[link.Key] = g.offsets[rb] + link.Value;
+							g[link.Key] = g[rb] + link.Value;
 							queue.Enqueue(link.Key);
 						}
 				}
+				Rigidbody anchor = null;
 				Vector3 origin = Vector3.zero, velocity = Vector3.zero;
 				float mass = 0;
-				foreach (KeyValuePair<Rigidbody, Vector3> m in g.offsets) {
-					if (m.Key.isKinematic && (!g.anchor || g.anchor.GetComponent<HingeJoint>()))
-						g.anchor = m.Key;
+				foreach (KeyValuePair<Rigidbody, Vector3> m in g) {
+					if (m.Key.isKinematic && (!anchor || anchor.GetComponent<HingeJoint>()))
+						anchor = m.Key;
 					mass += m.Key.mass;
 					origin += (m.Key.transform.position - m.Value) * m.Key.mass;
 					velocity += m.Key.velocity * m.Key.mass;
 				}
-				if (g.anchor)
-					Place(g, g.anchor.transform.position - g.offsets[g.anchor], Vector3.zero);
+				if (anchor)
+					Place(g, anchor.transform.position - g[anchor], Vector3.zero);
 				else
 					Place(g, origin / mass, velocity / mass);
 			}
@@ -258,15 +254,15 @@ namespace UnityEngine {
 			links[from].Add(new KeyValuePair<Rigidbody, Vector3>(to, offset));
 		}
 
-		static void Place(Group g, Vector3 origin, Vector3 velocity) {
-			foreach (KeyValuePair<Rigidbody, Vector3> m in g.offsets)
+		static void Place(Dictionary<Rigidbody, Vector3> g, Vector3 origin, Vector3 velocity) {
+			foreach (KeyValuePair<Rigidbody, Vector3> m in g)
 				if (!m.Key.isKinematic) {
 					m.Key.transform.position = origin + m.Value;
 					m.Key.velocity = velocity;
 				}
 		}
 
-		static void Collide(List<Collider> colliders, float dt, Dictionary<Rigidbody, Group> groups) {
+		static void Collide(List<Collider> colliders, float dt, Dictionary<Rigidbody, Dictionary<Rigidbody, Vector3>> groups) {
 			List<Collider> moving = colliders.FindAll(Dynamic);
 			moving.Sort((a, b) => a.transform.position.y.CompareTo(b.transform.position.y));
 			HashSet<long> touching = new HashSet<long>();
@@ -310,19 +306,20 @@ namespace UnityEngine {
 				}
 			}
 			// a joined body pushed out of another takes its group along, and the group stops as it does
-			foreach (Group g in new HashSet<Group>(groups.Values)) {
+			foreach (Dictionary<Rigidbody, Vector3> g in new HashSet<Dictionary<Rigidbody, Vector3>>(groups.Values)) {
 				Rigidbody leader = null;
 				Vector3 push = Vector3.zero;
-				foreach (Rigidbody member in g.offsets.Keys)
+				foreach (Rigidbody member in g.Keys)
 					if ((member.transform.position - before[member]).sqrMagnitude > push.sqrMagnitude) {
 						leader = member;
 						push = member.transform.position - before[member];
 					}
+				Vector3 normal = push.normalized;
 				if (leader)
-					foreach (Rigidbody member in g.offsets.Keys)
+					foreach (Rigidbody member in g.Keys)
 						if (!member.isKinematic) {
-							member.transform.position = leader.transform.position - g.offsets[leader] + g.offsets[member];
-							member.velocity -= push.normalized * Math.Min(0, Vector3.Dot(member.velocity, push.normalized));
+							member.transform.position = leader.transform.position - g[leader] + g[member];
+							member.velocity -= normal * Math.Min(0, Vector3.Dot(member.velocity, normal));
 						}
 			}
 			foreach (long key in contacts)
