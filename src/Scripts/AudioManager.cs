@@ -88,7 +88,8 @@ public class AudioManager : MonoBehaviour {
 			gameObject.audio.playOnAwake = false;    
 			gameObject.audio.pitch = pitch;
 			
-			gameObject.audio.PlayOneShot(audioList[name]); //start the sound
+			gameObject.audio.loop = loop;
+			gameObject.audio.Play(); //start the sound
 			
 			if(!loop) {
 				Destroy(gameObject, audioList[name].length/pitch); //destroy object after clip duration         

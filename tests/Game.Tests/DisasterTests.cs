@@ -120,6 +120,14 @@ public class DisasterTests {
 		Level("Rain,Earthquake", 2);
 		Vector3 camera = Camera.main.transform.position, tv = TV.position;
 		Ready();
+		// the TV leaves the quake and comes back three times: it is still hurt once a period
+		s.Run("wait 0.5");
+		for (int i = 0; i < 3; i++) {
+			TV.position = tv + Vector3.up * 60;
+			s.Run("wait 0.1");
+			TV.position = tv;
+			s.Run("wait 0.1");
+		}
 		bool shook = false;
 		for (int i = 0; i < 40; i++) {
 			s.Run("wait 0.2");
@@ -128,6 +136,8 @@ public class DisasterTests {
 		Assert.True(shook);
 		Assert.NotEqual(tv.x, TV.position.x);
 		Assert.True(Hits("Earthquake") > 0);
+		Item item = TV.GetComponent<Item>();
+		Assert.Equal(ItemManager.getDamage("Earthquake", "TV"), life[item] - item.life);
 		NextDay<DisasterEarthquake, DisasterEarthquake>("Rain");
 		Assert.Equal(camera, Camera.main.transform.position);
 	}
@@ -190,7 +200,10 @@ public class DisasterTests {
 
 	[Fact]
 	public void TheAlienShipComesOverTheTVAndBeamsWhatIsBelowIt() {
-		Level("Rain,Alien", 2);
+		Level("Rain,Alien", 1);
+		// a chase of 0.5 s, 0.3 s once day 2's intensity is taken off: above the minimum, so the beam keeps its pace
+		((GameObject)Resources.Load("Prefabs/Disasters/Alien/Alien")).GetComponent<DisasterAlien>().chaseTimer = 0.5f;
+		Days(1);
 		Ready();
 		s.Run("wait 2.5");
 		Transform ship = GameObject.Find("Spaceship(Clone)").transform;
@@ -198,6 +211,9 @@ public class DisasterTests {
 		Assert.True(ship.position.y < 20);
 		s.Run("wait 5");
 		Assert.True(Hits("Alien") > 0);
+		// beams a second apart: at most four in the three and a half seconds of firing
+		Item tv = TV.GetComponent<Item>();
+		Assert.InRange((life[tv] - tv.life) / ItemManager.getDamage("Alien", "TV"), 1, 4);
 		NextDay<DisasterAlien, DisasterAlien>("Rain");
 		Assert.Null(GameObject.Find("Spaceship(Clone)"));
 	}

@@ -45,11 +45,13 @@ public class MenuTests {
 		s.Run("click PreviousLevel");
 		Assert.Equal(15, PlayerPrefs.GetInt("achievementChangeChannel"));
 
-		// ten stars unlock Level_icelake
-		s = Menu("stars=10", "objectivesDone_Level_icelake=3");
+		// ten stars unlock Level_icelake; a change below 15 is kept when the menu is left
+		s = Menu("stars=10", "objectivesDone_Level_icelake=3", "achievementChangeChannel=0");
 		s.Run("click NextLevel");
 		Assert.Contains("text StarsByLevel: 3%15", s.Show());
 		Assert.Contains("button PlayButton", s.Show());
+		s.Run("click PlayButton", "wait 2");
+		Assert.Equal(1, PlayerPrefs.GetInt("achievementChangeChannel"));
 	}
 
 	[Fact]
@@ -90,6 +92,11 @@ public class MenuTests {
 		Assert.Contains("button MusicButtonOn", s.Show());
 		Assert.Equal(0, PlayerPrefs.GetInt("music"));
 		Assert.Equal(1f, music.volume);
+
+		// a looping effect keeps playing past its clip
+		AudioSource loop = AudioManager.Instance.PlayAudioClip("button", true);
+		s.Run("wait 2");
+		Assert.True(loop.isPlaying);
 
 		s.Run("click EffectsButtonOn");
 		Assert.Contains("button EffectsButtonOff", s.Show());

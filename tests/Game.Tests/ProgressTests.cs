@@ -241,6 +241,9 @@ public class ProgressTests {
 		Assert.True(Clock.getTime() > time);
 		Engine.BroadcastEvent("OnApplicationPause", true);
 		Assert.Contains("paused yes", s.Find("clock"));
+		// sent to the background again, the open pause screen stays
+		Engine.BroadcastEvent("OnApplicationPause", true);
+		Assert.Contains("paused yes", s.Find("clock"));
 
 		DisasterMeteor.setCurrentSize(Vector3.one);
 		Assert.Contains("level Level_nowhere", s.Run("click ReplayButtonOff", "wait 1"));

@@ -548,12 +548,10 @@ public class Achievement : MonoBehaviour {
 		PlayerPrefs.SetInt("achievement50skills", achievement50skills);
 		PlayerPrefs.SetInt("achievementGatherStars", achievementStars);
 		PlayerPrefs.SetInt("achievementRandom", achievementRandom);
-		if(achievement5glue>=5)	
 		PlayerPrefs.SetInt("achievement5glue", achievement5glue);
 		
 		PlayerPrefs.SetInt("achievementMoneySpent", achievementMoneySpent);
 		PlayerPrefs.SetInt("achievementMoneyEarned", achievementMoneyEarned);
-		if(achievementChangeChannel>=15)
 		PlayerPrefs.SetInt("achievementChangeChannel", achievementChangeChannel);
 		
 		if(achievementRotate>=60)

@@ -115,7 +115,7 @@ public class PauseGUI : MonoBehaviour {
 
     void OnApplicationPause(bool pause)
     {
-        if (pause)
+        if (pause && !screen.active)
         {
             Pause();
         }

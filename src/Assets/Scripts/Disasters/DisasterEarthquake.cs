@@ -1,10 +1,14 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class DisasterEarthquake : MonoBehaviour
 {
 	public float earthquakeVar;
 	public int earthquakeDmg;
+	// items in the quake, and those a damage loop runs for
+	private List<Collider> inside = new List<Collider>();
+	private List<Collider> damaging = new List<Collider>();
 	
 	private float eqTimer
 	{
@@ -51,7 +55,12 @@ public class DisasterEarthquake : MonoBehaviour
 				if ( collider.gameObject.GetComponent<Item>().getIsGrounded())
 					collider.rigidbody.AddForce(vector3Force * earthquakeForce);
 	
-				StartCoroutine(dealDamage(collider, DisasterManager.getIntensity()));
+				inside.Add(collider);
+				if (!damaging.Contains(collider))
+				{
+					damaging.Add(collider);
+					StartCoroutine(dealDamage(collider, DisasterManager.getIntensity()));
+				}
 			}
 		}
 	}
@@ -64,11 +73,16 @@ public class DisasterEarthquake : MonoBehaviour
 		}
 	}
 	
+	void OnTriggerExit (Collider collider)
+	{
+		inside.Remove(collider);
+	}
+	
 	private IEnumerator dealDamage(Collider collider, float time)
 	{
 		yield return new WaitForSeconds(Clock.getDayTimer()/5 - time);
 		
-		if (collider)
+		if (collider && inside.Contains(collider))
 		{
 			Item item = collider.gameObject.GetComponent<Item>();
 			if (item)
@@ -79,6 +93,8 @@ public class DisasterEarthquake : MonoBehaviour
 			
 			StartCoroutine(dealDamage(collider, time));
 		}
+		else
+			damaging.Remove(collider);
 	}
 	
 	private IEnumerator startEarthquake()

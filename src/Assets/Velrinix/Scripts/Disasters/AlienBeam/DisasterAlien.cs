@@ -34,11 +34,11 @@ public class DisasterAlien : MonoBehaviour {
 	private void Start()
 	{
 		tv = GameObject.Find("TV").GetComponent<Item>().gameObject;
-		chaseTimer = Mathf.Clamp(chaseTimer - DisasterManager.getIntensity() * 2f, 0.2f, 1f);
 		if((chaseTimer - DisasterManager.getIntensity() * 2f) < 0.2f) 
 		{
 			dmgTimer = dmgTimer / 2f;
 		}
+		chaseTimer = Mathf.Clamp(chaseTimer - DisasterManager.getIntensity() * 2f, 0.2f, 1f);
 				
 		isCharging = false;
 		firinMahLazor = false;
