@@ -35,6 +35,7 @@ public class Beaver : MonoBehaviour {
 	private bool stars20Shown = false;
 	private bool stars25Shown = false;
 	private bool stars30Shown = false;
+	private bool balloonShowing = false;
 	
 	void Awake()
 	{
@@ -299,6 +300,10 @@ public class Beaver : MonoBehaviour {
 	
 	public IEnumerator showUnlockedBalloon(string type) {
 		
+		// one balloon at a time: wait for the one before
+		while (balloonShowing)
+			yield return 0;
+		balloonShowing = true;
 		
 		
 		float pauseEndTime = Time.realtimeSinceStartup + 0.5f;
@@ -317,6 +322,7 @@ public class Beaver : MonoBehaviour {
 			yield return 0;
 		}
 		balloon.SetActiveRecursively(false);
+		balloonShowing = false;
 	}
 	
 	

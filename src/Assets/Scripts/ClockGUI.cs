@@ -29,7 +29,7 @@ public class ClockGUI : MonoBehaviour {
                 iTween.PunchScale(readyBtn, new Vector3(20, 20, 0), 2);
                 if (Clock.getDay() == 1) {
                     readyArrow.SetActiveRecursively(true);
-                    iTween.MoveBy(readyArrow, iTween.Hash("x", -1.2f,"time", .5f,"easetyoe", iTween.EaseType.easeInCubic,"looptype", iTween.LoopType.pingPong));
+                    iTween.MoveBy(readyArrow, iTween.Hash("x", -1.2f,"time", .5f,"easetype", iTween.EaseType.easeInCubic,"looptype", iTween.LoopType.pingPong));
                     Destroy(readyArrow,4.5f);
                 }
             }

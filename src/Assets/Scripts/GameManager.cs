@@ -124,7 +124,7 @@ public class GameManager : MonoBehaviour {
     
     public void StartObjectives () {
         foreach (Objective obj in currObjectives)
-            Destroy(obj);
+            Destroy(obj.gameObject);
         currObjectives.Clear();
         
         stars = PlayerPrefs.GetInt("stars",0);

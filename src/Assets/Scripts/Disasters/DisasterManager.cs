@@ -144,7 +144,7 @@ public class DisasterManager : MonoBehaviour {
 		isStarted = true;
 		float random = Random.Range(0, 100);
 		yield return new WaitForSeconds(2f);
-		if(random <= wrongWeatherChance){
+		if(random < wrongWeatherChance){
 			currentDisaster =  new GameObject("emptyForecast");
 			
 		}else{

@@ -74,7 +74,7 @@ public class DisasterMeteor : MonoBehaviour {
 				go.rigidbody.velocity = (GameManager.Instance.tv.transform.position - go.transform.position) * 0.7f;
 				go.transform.localScale = getCurrentSize();
 				go.rigidbody.useGravity = false;
-				yield return new WaitForSeconds(quantity/(Clock.Instance.dayEndingTime-1));
+				yield return new WaitForSeconds((Clock.Instance.dayEndingTime-1)/quantity);
 			}
 		}
 		else

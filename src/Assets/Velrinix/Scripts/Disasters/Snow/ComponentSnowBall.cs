@@ -7,6 +7,7 @@ public class ComponentSnowBall : MonoBehaviour {
 	public List<Texture2D> listTexture = new List<Texture2D>();
 	
 	private bool isAlive;
+	private bool removed;	// taken off the snow count
 	private Transform transform;
 	private int random = Random.Range(0,3);
  	
@@ -63,7 +64,9 @@ public class ComponentSnowBall : MonoBehaviour {
 			transform.rigidbody.useGravity = true;
 		} else 
 		{
-			DisasterSnow.removeSnow();
+			if (!removed)
+				DisasterSnow.removeSnow();
+			removed = true;
 			Destroy(gameObject, 0.1f);
 		}        
 	}
@@ -72,7 +75,10 @@ public class ComponentSnowBall : MonoBehaviour {
 	{
 		isAlive = false;
 		Destroy(gameObject, timer);
-		yield return new WaitForSeconds(timer-2f);			
-		DisasterSnow.removeSnow();
+		if (timer > 2f)
+			yield return new WaitForSeconds(timer-2f);			
+		if (!removed)
+			DisasterSnow.removeSnow();
+		removed = true;
 	}
 }
