@@ -73,7 +73,7 @@ public class HostTests {
 		s.Run("release", "wait 4", "drag Wood -8 12");
 		Assert.Equal(new[] { "mousePointer", "51" }, Engine.GuiLines);
 
-		s.Run("wait 8", "click Beaver", "click ScrewBtn", "wait 0.1");
+		s.Run("wait 8", "click Beaver", "wait 1", "click ScrewBtn", "wait 0.1");
 		Assert.Equal(new[] { "mouseSkillScrew", "51" }, Engine.GuiLines);
 	}
 }
