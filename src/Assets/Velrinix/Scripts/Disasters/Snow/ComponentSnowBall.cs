@@ -64,10 +64,7 @@ public class ComponentSnowBall : MonoBehaviour {
 			transform.rigidbody.useGravity = true;
 		} else 
 		{
-			if (!removed)
-				DisasterSnow.removeSnow();
-			removed = true;
-			Destroy(gameObject, 0.1f);
+			StartCoroutine(destroySnowball(0.1f));
 		}        
 	}
 	
