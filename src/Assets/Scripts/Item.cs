@@ -276,7 +276,7 @@ public class Item : MonoBehaviour {
 	private void verifyLife() {
 		if (life <= 0) {
 			if (!isExploding) {
-				Destroy (Instantiate (Resources.Load ("Prefabs/Etc/ExplosionDust") as GameObject, new Vector3 (transform.position.x, transform.position.y, transform.position.z - 1), transform.rotation), 0.5f);
+				Destroy (Instantiate (Resources.Load ("Prefabs/Etc/ExplosionDust"), new Vector3 (transform.position.x, transform.position.y, transform.position.z - 1), transform.rotation), 0.5f);
 				Destroy (gameObject, 0.2f);
 				isExploding = true;
 			}

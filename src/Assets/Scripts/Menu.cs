@@ -116,8 +116,7 @@ public class Menu : MonoBehaviour
 		levels[levelIndex].SetActiveRecursively(false);
 		levelIndex= (int)Mathf.Repeat(levelIndex + 1,levels.Count);
 		ShowLevel();
-		Object tiltTemp = Instantiate(tilt);
-		Destroy(tiltTemp as GameObject,0.35f);
+		Destroy(Instantiate(tilt),0.35f);
 	}
 	
 	void PreviousLevel()
@@ -126,8 +125,7 @@ public class Menu : MonoBehaviour
 		levels[levelIndex].SetActiveRecursively(false);
 		levelIndex= (int)Mathf.Repeat(levelIndex - 1,levels.Count);
 		ShowLevel();
-		Object tiltTemp = Instantiate(tilt);
-		Destroy(tiltTemp as GameObject,0.35f);
+		Destroy(Instantiate(tilt),0.35f);
 	}
 	
 	void ShowLevel()

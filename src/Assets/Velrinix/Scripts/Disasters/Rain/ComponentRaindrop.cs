@@ -44,7 +44,7 @@ public class ComponentRaindrop : MonoBehaviour {
 		if (collision.gameObject.GetComponent<ComponentRaindrop>() == null) 
 		{
 			DisasterRain.removeRaindrop();
-			Destroy((GameObject)Instantiate(raindropSplash, new Vector3(transform.position.x, transform.position.y - 1f, transform.position.z), transform.rotation), 0.5f);
+			Destroy(Instantiate(raindropSplash, new Vector3(transform.position.x, transform.position.y - 1f, transform.position.z), transform.rotation), 0.5f);
 			Destroy(gameObject);
 		}        
 	}
