@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// job 9: each disaster strikes when Ready ends the day and costs items ItemManager's damage
+// each disaster strikes when Ready ends the day and costs items ItemManager's damage
 public class DisasterTests {
 	Session s;
 	Dictionary<Item, int> life;
