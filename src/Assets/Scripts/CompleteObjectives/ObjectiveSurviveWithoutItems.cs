@@ -6,10 +6,6 @@ public class ObjectiveSurviveWithoutItems : Objective
     private int counterOfDays;
     private int currDay = 1;
     
-    public ObjectiveSurviveWithoutItems()
-    {
-    }
-
     // Update is called once per frame
     void Update()
     {
