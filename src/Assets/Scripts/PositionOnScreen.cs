@@ -11,6 +11,6 @@ public class PositionOnScreen : MonoBehaviour {
         //based on iPhone screenRatio
         float screenRatio = Screen.width / (Screen.height * 1f);
 
-        transform.Translate((isLeft ? Vector3.left : Vector3.right) * Mathf.Lerp(0, 9, (screenRatio - 1.3333334f) / 0.44444442f));
+        transform.Translate((isLeft ? Vector3.left : Vector3.right) * Mathf.Lerp(0, 9, (screenRatio - 4f / 3f) / (16f / 9f - 4f / 3f)));
     }
 }
